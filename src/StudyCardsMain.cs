@@ -11,4 +11,11 @@ public class StudyCardsMain : MonoBehaviour
 		VkApi.GoImmersiveMode(true);
 		#endif
 	}
+
+	//------------------------------------------------
+	// The exam button's receiver
+	void OnButtonExamClick()
+	{
+		Levels.SelectLevel(Levels.Exam);
+	}
 }
