@@ -69,7 +69,8 @@ namespace Example
 			flag.gameObject.AddComponent<MyLocalizedUITexture>().resourceName = "Flag";
 		}
 
-		static MyButton Button(string name, Transform parent, float x, float y, GameObject target, string function, string key = null)
+		// A button for a script of its own (OnClick)
+		static GameObject Tap(string name, Transform parent, float x, float y, string key = null)
 		{
 			GameObject go = Node(name, parent, x, y);
 			go.AddComponent<UIButton>();
@@ -78,7 +79,12 @@ namespace Example
 			{
 				Text("Label", go.transform, 0, 0, key);
 			}
-			MyButton b = go.AddComponent<MyButton>();
+			return go;
+		}
+
+		static MyButton Button(string name, Transform parent, float x, float y, GameObject target, string function, string key = null)
+		{
+			MyButton b = Tap(name, parent, x, y, key).AddComponent<MyButton>();
 			b.messageTarget = target;
 			b.functionName = function;
 			return b;
@@ -174,7 +180,7 @@ namespace Example
 			banner.gameObject.AddComponent<HideIfFullVersion>();
 
 			// The album carousel: a second camera that looks at the albums through the frame
-			GameObject camera = Node("CarouselCamera", root, 0, -2000);
+			GameObject camera = Node("CarouselCamera", menu.transform, 0, -2000);
 			camera.AddComponent<Camera>();
 			MyViewPort viewPort = camera.AddComponent<MyViewPort>();
 			viewPort.sourceCamera = root.GetChild(0).GetComponent<Camera>();
@@ -182,7 +188,7 @@ namespace Example
 			viewPort.bottomRight = bottomRight;
 			viewPort.fullSize = 384;
 			MyDraggableCamera drag = camera.AddComponent<MyDraggableCamera>();
-			GameObject grid = Node("Albums", root, 0, -2000);
+			GameObject grid = Node("Albums", menu.transform, 0, -2000);
 			grid.AddComponent<UIGrid>();
 			drag.rootForBounds = grid.transform;
 			MainScreenInit init = camera.AddComponent<MainScreenInit>();
@@ -229,7 +235,7 @@ namespace Example
 			Transform root = Root();
 			GameObject main = Node("Main", root);
 			main.AddComponent<StudyCardsMain>();
-			Button("Back", root, -450, 330, null, null).gameObject.AddComponent<BackToMenuOnClick>();
+			Tap("Back", root, -450, 330).AddComponent<BackToMenuOnClick>();
 			Button("ExamButton", root, 450, 330, main, "OnButtonExamClick", "BUTTON_EXAM");
 
 			// The cards, a screen apart, seen by a draggable camera
@@ -259,13 +265,13 @@ namespace Example
 			sight.AddComponent<UISprite>().spriteName = "sight";
 			picker.sightPrefab = sight.transform;
 
-			MyButton prev = Button("Prev", root, -450, 0, null, null);
-			prev.gameObject.AddComponent<SelectNextClick>().cardSelector = selector;
+			GameObject prev = Tap("Prev", root, -450, 0);
+			prev.AddComponent<SelectNextClick>().cardSelector = selector;
 			prev.GetComponent<SelectNextClick>().forwardDirection = false;
-			MyButton next = Button("Next", root, 450, 0, null, null);
-			next.gameObject.AddComponent<SelectNextClick>().cardSelector = selector;
+			GameObject next = Tap("Next", root, 450, 0);
+			next.AddComponent<SelectNextClick>().cardSelector = selector;
 			root.gameObject.AddComponent<ShowHideButtons>().buttonList = new UIButton[] { prev.GetComponent<UIButton>(), next.GetComponent<UIButton>() };
-			Button("Play", root, 0, -330, null, null).gameObject.AddComponent<TestButtonPress>().cardSelector = selector;
+			Tap("Play", root, 0, -330).AddComponent<TestButtonPress>().cardSelector = selector;
 
 			// Developer tools
 			Widget<UILabel>("Fps", root, -450, -360, 1, 1).gameObject.AddComponent<FpsDisplay>();
@@ -368,7 +374,7 @@ namespace Example
 			Transform root = Root();
 			Text("Title", root, 0, 300, "TITLE_CREDITS");
 			Text("Text", root, 0, 0, "CREDITS_TEXT");
-			Button("Back", root, -450, 330, null, null).gameObject.AddComponent<BackToMenuOnClick>();
+			Tap("Back", root, -450, 330).AddComponent<BackToMenuOnClick>();
 			CameraTest test = Node("CameraTest", root).AddComponent<CameraTest>();
 			test.cam = root.GetChild(0).GetComponent<Camera>();
 			test.label = Widget<UILabel>("CameraLabel", root, 0, -300, 1, 1);
@@ -401,7 +407,7 @@ namespace Example
 			Flag("CurrentFlag", root, 150, 220);
 			Switch(root, "CapitalLetters", -100, "CAPITAL_LETTERS");
 			Switch(root, "LongTapExamExit", -200, "LONG_TAP_EXIT");
-			Button("Back", root, -450, 330, null, null).gameObject.AddComponent<BackToMenuOnClick>();
+			Tap("Back", root, -450, 330).AddComponent<BackToMenuOnClick>();
 		}
 
 		static void Switch(Transform root, string key, float y, string textKey)

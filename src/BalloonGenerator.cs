@@ -71,6 +71,7 @@ public class BalloonGenerator : MonoBehaviour
                         currTime        += Time.deltaTime;
                         if (currTime >= endTime)
                         {
+                            generate = false;
                             yield break;
                         }
                     }
