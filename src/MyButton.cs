@@ -279,6 +279,10 @@ public class MyButton : MonoBehaviour
 				}
 				else
 				{
+					if (!isPressed && longClickPressedTime > 0)
+					{	//released before the long click: a short click
+						Send(false);
+					}
 					longClickPressedTime = !isPressed ? 0 : Time.realtimeSinceStartup;
 					if (isPressed)
 					{
