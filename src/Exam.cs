@@ -84,7 +84,7 @@ public class Exam : MonoBehaviour
 			}
 		}
 
-		bool isLongTapStartExit = PlayerPrefs.GetInt("LongTapExamExit", 0) > 0;
+		bool isLongTapStartExit = PlayerPrefs.GetInt("LongTapExamExit", 1) > 0;
 		SetLongTapBackButton(isLongTapStartExit);
 		StartCoroutine(PlayExamCards());
 	}

@@ -176,6 +176,10 @@ public class MyButton : MonoBehaviour
 			while (longClickPressedTime > 0)
 			{	//can be canceled by releasing button
 				yield return 0;
+				if (longClickPressedTime <= 0)
+				{	//released or moved meanwhile
+					yield break;
+				}
 				secs = Time.realtimeSinceStartup - longClickPressedTime;
 				if (longClickSecs > 0)
 				{
