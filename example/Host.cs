@@ -16,6 +16,13 @@ namespace Example
 			Engine.Reset();
 			Engine.BuildLevel = Scenes.Build;
 			Application.LoadLevel(0);
+			Open();
+		}
+
+		// The frame that loads the level, then the one that starts its scripts
+		static void Open()
+		{
+			Engine.Frame();
 			Engine.Frame();
 		}
 
@@ -44,7 +51,7 @@ namespace Example
 					{
 						Application.LoadLevel(a[1]);
 					}
-					Engine.Frame();
+					Open();
 					break;
 				case "click":
 					GameObject go = Find(a[1]);

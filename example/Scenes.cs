@@ -1,7 +1,6 @@
 // Builds each level in code the way the game's scenes hold it: objects, the project's components,
 // their field values and references, MyButton targets and function names, prefabs.
 // Coordinates are the UI root's virtual pixels (768 high); cameras look at them 1:1.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Example
@@ -40,17 +39,11 @@ namespace Example
 		}
 
 		// The scene holds its texts in English; MyLocalizedUIWidget changes them for another language.
-		static Dictionary<string, string> english;
-
 		static string English(string key)
 		{
-			if (english == null)
-			{
-				TextAsset sheet = Resources.Load("Languages/EN/Strings") as TextAsset;
-				english = sheet ? new DictionaryReader(sheet).ReadDictionary() : new Dictionary<string, string>();
-			}
+			TextAsset sheet = Resources.Load("Languages/EN/Strings") as TextAsset;
 			string text;
-			return english.TryGetValue(key, out text) ? text : key;
+			return sheet && new DictionaryReader(sheet).ReadDictionary().TryGetValue(key, out text) ? text : key;
 		}
 
 		// A label that follows the language (key of the Strings sheet).
