@@ -498,11 +498,6 @@ namespace UnityEngine
 			Write();
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Values().ContainsKey(key);
-		}
-
 		public static void DeleteAll()
 		{
 			Values().Clear();

@@ -1,4 +1,4 @@
-// Stand-in for the engine's plain data: vectors, quaternion, rectangle, bounds, colour, the maths
+// Stand-in for the engine's plain data: vectors, quaternion, rectangle, bounds, the maths
 // helpers and the enums the scripts use. Vectors compare with a small tolerance and print with one
 // decimal, "(x, y, z)"; Vector2 and Vector3 convert into each other implicitly (z is 0 or dropped).
 using System;
@@ -33,7 +33,6 @@ namespace UnityEngine
 
 		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -88,7 +87,6 @@ namespace UnityEngine
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -185,7 +183,6 @@ namespace UnityEngine
 
 		public Vector3 center { get { return c; } set { c = value; } }
 		public Vector3 size { get { return e * 2f; } set { e = value * 0.5f; } }
-		public Vector3 extents { get { return e; } set { e = value; } }
 		public Vector3 min { get { return c - e; } }
 		public Vector3 max { get { return c + e; } }
 
@@ -212,39 +209,9 @@ namespace UnityEngine
 		public override string ToString() { return "Center: " + c + ", Extents: " + e; }
 	}
 
-	public struct Color
-	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
-
-		public Color(float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
-	}
-
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int v) { return Math.Abs(v); }
@@ -257,14 +224,6 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Exp(float power) { return (float)Math.Exp(power); }
-		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-37f); }
 
 		internal static string F1(float v) { return v.ToString("F1", CultureInfo.InvariantCulture); }
 	}

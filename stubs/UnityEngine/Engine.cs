@@ -818,7 +818,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string loadedLevelName { get { return Engine.levelName; } }
 
 		public static void Quit()
 		{
@@ -892,6 +891,5 @@ namespace UnityEngine
 			return min + (float)generator.NextDouble() * (max - min);
 		}
 
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }
