@@ -98,13 +98,6 @@ public static class FB
 		AddField(fields, "actionName", actionName);
 		AddField(fields, "actionLink", actionLink);
 		AddField(fields, "reference", reference);
-		if (properties != null)
-		{
-			foreach (KeyValuePair<string, string[]> p in properties)
-			{
-				AddField(fields, p.Key, string.Join(",", p.Value ?? new string[0]));
-			}
-		}
 		Console.WriteLine("FB.Feed: " + string.Join("; ", fields));
 		Answer(callback, new FBResult(Json(new Dictionary<string, object> { { "id", NewPostId() } }), null));
 	}
@@ -129,10 +122,6 @@ public static class FB
 			string postId = NewPostId();
 			answer["id"] = postId.Substring(postId.IndexOf('_') + 1);
 			answer["post_id"] = postId;
-		}
-		else if (method == HttpMethod.DELETE)
-		{
-			answer["success"] = true;
 		}
 		else
 		{

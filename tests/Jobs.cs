@@ -87,7 +87,7 @@ public class Jobs : Game
 		Run("click Exam/Card" + right + "/Button\nwait 2.5");
 		Assert.Equal(name.ToUpper(), Get<UILabel>("Info").text);
 		Run("wait 4");
-		Assert.Equal(2, PlayerPrefs.GetInt("stars:AnimalsHome-EN"));
+		Assert.Equal(2, PlayerPrefs.GetInt("stars:AnimalsHome-EN", 0));
 		Assert.Equal("0%", Get<MyFacebook>("Exam").testResult);
 		Assert.Contains("Exploding...\nSound: click", Run("click Balloon(Clone)"));
 		Run("wait 10");
@@ -106,7 +106,7 @@ public class Jobs : Game
 		string lines = Run("send Exam onFbInputDialogOK Alice");
 		Assert.Contains("FB.Login() Callback:", lines);
 		Assert.Contains("linkDescription=Alice has passed the exam \"Farm Animals\" in the app \"Kids Learn Animals\" with a result of 100%!", lines);
-		Assert.Equal("Alice", PlayerPrefs.GetString("kidname-EN"));
+		Assert.Equal("Alice", PlayerPrefs.GetString("kidname-EN", ""));
 		Assert.Contains("The award is already published.", Run("click Share"));
 		Run("wait 1.5");
 		Assert.True(Find("Logout").activeSelf);
@@ -119,7 +119,7 @@ public class Jobs : Game
 	{
 		PlayerPrefs.SetInt("stars:AnimalsHome-RU", 1);
 		Run("level 0\nwait 0.2\nclick Language\nwait 0.2\nclick FlagRU/Selection\nclick CapitalLetters\nwait 0.2");
-		Assert.Equal("RU", PlayerPrefs.GetString("Language"));
+		Assert.Equal("RU", PlayerPrefs.GetString("Language", ""));
 		Assert.Equal("Настройки", Get<UILabel>("Title").text);
 		Assert.Equal("flag_ru", Get<UISprite>("FlagSprite").spriteName);
 		Assert.Equal(0, PlayerPrefs.GetInt("CapitalLetters", 1));

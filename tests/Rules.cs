@@ -22,7 +22,7 @@ public class Rules : Game
 			Answer(q, wrongTaps[q] - '0');
 		}
 		Run("wait 30");
-		Assert.Equal(stars, PlayerPrefs.GetInt("stars:AnimalsHome-EN"));
+		Assert.Equal(stars, PlayerPrefs.GetInt("stars:AnimalsHome-EN", 0));
 		Assert.Equal(sharing ? 2 : 0, Application.loadedLevel);
 		Assert.True(!sharing || Find("Social").activeSelf);
 	}

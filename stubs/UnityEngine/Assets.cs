@@ -464,11 +464,6 @@ namespace UnityEngine
 			File.WriteAllText(file, text.ToString());
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			object value;
@@ -479,11 +474,6 @@ namespace UnityEngine
 		{
 			Values()[key] = value;
 			Write();
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
 		}
 
 		public static string GetString(string key, string defaultValue)
@@ -516,13 +506,11 @@ namespace UnityEngine
 	{
 		readonly string errorText;
 
-		WWW(string url, string error)
+		WWW(string error)
 		{
-			this.url = url;
 			errorText = error;
 		}
 
-		public string url { get; }
 		public bool isDone { get { return true; } }
 		public string error { get { return errorText; } }
 
@@ -536,9 +524,9 @@ namespace UnityEngine
 			if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
 				string path = url.Substring(7);
-				return new WWW(url, File.Exists(path) ? null : "Couldn't open file " + path);
+				return new WWW(File.Exists(path) ? null : "Couldn't open file " + path);
 			}
-			return new WWW(url, "Cannot connect to destination host");
+			return new WWW("Cannot connect to destination host");
 		}
 	}
 
