@@ -249,8 +249,9 @@ namespace Example
 			selector.draggableCamera = drag;
 			drag.cardSelector = selector;
 
-			// A touch area over the screen: drags move the cards, the image-centre picker listens
-			GameObject touch = Node("TouchArea", root);
+			// A full-screen touch widget (scale: the screen in UI units): drags move the cards, the
+			// image-centre picker listens
+			GameObject touch = Widget<UIWidget>("TouchArea", root, 0, 0, 1024, 768).gameObject;
 			touch.AddComponent<MyDragCamera>().draggableCamera = drag;
 			SelectImageCenter picker = touch.AddComponent<SelectImageCenter>();
 			picker.cardSelector = selector;

@@ -215,10 +215,11 @@ public class Jobs : Game
 	[Fact]
 	public void DeveloperToolsPickImageCentreAndShowFpsCameraParamsAndTime()
 	{
-		Run("wait 0.2\nclick AnimalsHome\nwait 1\nset TouchArea SelectImageCenter.selectNow true\nset TouchArea SelectImageCenter.maxAspect 5\nwait 0.1\nset TouchArea SelectImageCenter.generateJSON true");
+		Run("wait 0.2\nclick AnimalsHome\nwait 1\nset TouchArea SelectImageCenter.selectNow true\nset TouchArea SelectImageCenter.maxAspect 5\nwait 0.1\npress TouchArea\ndrag TouchArea 256 -192\nrelease TouchArea\nwait 0.1\nset TouchArea SelectImageCenter.generateJSON true");
 		SelectImageCenter picker = Get<SelectImageCenter>("TouchArea");
-		Assert.Equal("imageCenter: {x:-10.000, y:15.000, z:2.000},", picker.jsonImageCenterStr);
-		Assert.Contains("imageCenter: {x:-10, y:15, z:2 }", picker.jsonStr);
+		Assert.Equal("imageCenter: {x:50.000, y:-50.000, z:2.000},", picker.jsonImageCenterStr);
+		Assert.Contains("imageCenter: {x:50, y:-50, z:2 }", picker.jsonStr);
+		Assert.Equal(new Vector3(256, -192, -10), Find("Sight(Clone)").transform.localPosition);
 		Run("set TouchArea SelectImageCenter.maxAspect 1.6\nwait 0.1\nset TouchArea SelectImageCenter.selectNow false");
 		Assert.Equal("FrameRate = 30.00", Get<UILabel>("Fps").text);
 		DebugInfo.Write("hello");
