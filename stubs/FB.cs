@@ -10,8 +10,7 @@ namespace Facebook
 	public enum HttpMethod
 	{
 		GET,
-		POST,
-		DELETE
+		POST
 	}
 }
 

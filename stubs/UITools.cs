@@ -149,7 +149,6 @@ public class UICamera : MonoBehaviour
 {
 	public enum ClickNotification
 	{
-		None,
 		Always,
 		BasedOnDelta
 	}
@@ -367,7 +366,6 @@ public static class UIDragObject
 	public enum DragEffect
 	{
 		None,
-		Momentum,
 		MomentumAndSpring
 	}
 }

@@ -41,20 +41,9 @@ public class UIWidget : MonoBehaviour
 	{
 	}
 
-	// Puts the widget on whole pixels: position and size (scale) rounded, size at least 1.
+	// Nothing is drawn, so there are no pixels to fit.
 	public void MakePixelPerfect()
 	{
-		Transform t = transform;
-		Vector3 pos = t.localPosition;
-		t.localPosition = new Vector3((float)System.Math.Round(pos.x), (float)System.Math.Round(pos.y), pos.z);
-		Vector3 scale = t.localScale;
-		t.localScale = new Vector3(WholePixels(scale.x), WholePixels(scale.y), scale.z);
-	}
-
-	static float WholePixels(float v)
-	{
-		float size = (float)System.Math.Max(1.0, System.Math.Round(System.Math.Abs(v)));
-		return v < 0f ? -size : size;
 	}
 }
 
@@ -114,29 +103,11 @@ public class UIGrid : MonoBehaviour
 {
 }
 
-// A text input: label shows the text, defaultText is shown while nothing was typed.
+// A text input: its label and the text shown while nothing was typed; nothing is typed here.
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
-
-	[SerializeField] string mDefaultText = "";
-
-	public string defaultText
-	{
-		get
-		{
-			return mDefaultText;
-		}
-		set
-		{
-			// The label keeps showing the default text while it shows nothing else.
-			if (label != null && (string.IsNullOrEmpty(label.text) || label.text == mDefaultText))
-			{
-				label.text = value;
-			}
-			mDefaultText = value;
-		}
-	}
+	public string defaultText = "";
 }
 
 // Keeps its object at a place of a widget (widgetContainer); only the reference is used.

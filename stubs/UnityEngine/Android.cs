@@ -7,15 +7,9 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
-
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			this.className = className;
-			Console.WriteLine("Android: new " + className + "(" + Arguments(args) + ")");
-		}
 
 		internal AndroidJavaObject(string className)
 		{
@@ -48,10 +42,6 @@ namespace UnityEngine
 		{
 			Print(fieldName, null);
 			return Result<T>(fieldName);
-		}
-
-		public void Dispose()
-		{
 		}
 
 		public override string ToString()

@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Net;
 using System.Text;
 
@@ -22,16 +21,14 @@ namespace UnityEngine
 			return string.IsNullOrEmpty(root) ? Path.Combine(AppContext.BaseDirectory, "Resources") : root;
 		}
 
-		// path: under the Resources folder, without the extension, '/' between folders; letter case
-		// is not significant. The same file gives the same asset object until it is unloaded.
+		// path: under the Resources folder, without the extension, '/' between folders. The same file gives the same asset object until it is unloaded.
 		public static Object Load(string path)
 		{
 			string file = FindFile(path);
 			return file == null ? null : LoadFile(file);
 		}
 
-		// Every asset of that type under the folder (sub-folders too), in name order; a path that
-		// names an asset gives that asset.
+		// Every asset of that type under the folder (sub-folders too), in name order.
 		public static Object[] LoadAll(string path, Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -49,15 +46,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			else
-			{
-				Object asset = Load(path);
-				if (asset != null && type.IsInstanceOfType(asset))
-				{
-					found.Add(asset);
-				}
-			}
-			return Object.TypedArray(found, type);
+			return found.ToArray();
 		}
 
 		// Nothing is held that the scripts could still miss, so there is nothing to free.
@@ -65,17 +54,9 @@ namespace UnityEngine
 		{
 		}
 
-		// The next Load of that file reads it again.
+		// Loaded assets stay cached, so there is nothing to free.
 		public static void UnloadAsset(Object assetToUnload)
 		{
-			foreach (KeyValuePair<string, Object> entry in cache)
-			{
-				if (ReferenceEquals(entry.Value, assetToUnload))
-				{
-					cache.Remove(entry.Key);
-					break;
-				}
-			}
 		}
 
 		internal static void Forget()
@@ -97,24 +78,11 @@ namespace UnityEngine
 			}
 			foreach (string part in parts)
 			{
-				string next = Path.Combine(dir, part);
-				if (!Directory.Exists(next))
+				dir = Path.Combine(dir, part);
+				if (!Directory.Exists(dir))
 				{
-					next = null;
-					foreach (string d in Directory.GetDirectories(dir))
-					{
-						if (string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase))
-						{
-							next = d;
-							break;
-						}
-					}
-					if (next == null)
-					{
-						return null;
-					}
+					return null;
 				}
-				dir = next;
 			}
 			return dir;
 		}
@@ -138,16 +106,6 @@ namespace UnityEngine
 				if (File.Exists(exact))
 				{
 					return exact;
-				}
-			}
-			foreach (string kind in kinds)
-			{
-				foreach (string file in Directory.GetFiles(dir))
-				{
-					if (string.Equals(Path.GetFileName(file), name + kind, StringComparison.OrdinalIgnoreCase))
-					{
-						return file;
-					}
 				}
 			}
 			return null;
@@ -234,15 +192,6 @@ namespace UnityEngine
 		}
 
 		public byte[] bytes { get { return data; } }
-
-		public string text
-		{
-			get
-			{
-				int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(data, bom, data.Length - bom);
-			}
-		}
 	}
 
 	public class Texture : Object
@@ -306,58 +255,10 @@ namespace UnityEngine
 		{
 		}
 
-		// A blank (transparent) PNG of the texture's size.
+		// Nothing is drawn, so there are no pixels to encode.
 		public byte[] EncodeToPNG()
 		{
-			int width = Math.Max(w, 1);
-			int height = Math.Max(h, 1);
-			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			byte[] header = new byte[13];
-			Put(header, 0, width);
-			Put(header, 4, height);
-			header[8] = 8;
-			header[9] = 6;
-			Chunk(png, "IHDR", header);
-			MemoryStream pixels = new MemoryStream();
-			using (ZLibStream z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
-			{
-				byte[] row = new byte[1 + width * 4];
-				for (int y = 0; y < height; y++)
-				{
-					z.Write(row, 0, row.Length);
-				}
-			}
-			Chunk(png, "IDAT", pixels.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void Put(byte[] b, int at, int v)
-		{
-			b[at] = (byte)(v >> 24);
-			b[at + 1] = (byte)(v >> 16);
-			b[at + 2] = (byte)(v >> 8);
-			b[at + 3] = (byte)v;
-		}
-
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			byte[] b = new byte[12 + data.Length];
-			Put(b, 0, data.Length);
-			Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
-			Array.Copy(data, 0, b, 8, data.Length);
-			uint crc = 0xFFFFFFFF;
-			for (int i = 4; i < 8 + data.Length; i++)
-			{
-				crc ^= b[i];
-				for (int k = 0; k < 8; k++)
-				{
-					crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-				}
-			}
-			Put(b, 8 + data.Length, (int)~crc);
-			s.Write(b, 0, b.Length);
+			return new byte[0];
 		}
 	}
 
@@ -375,7 +276,6 @@ namespace UnityEngine
 
 	public sealed class Material : Object
 	{
-		public Texture mainTexture { get; set; }
 	}
 
 	// Kept in the GAME_PREFS file (default PlayerPrefs.txt next to the program), one "kind<TAB>key<TAB>value"
@@ -511,7 +411,6 @@ namespace UnityEngine
 			errorText = error;
 		}
 
-		public bool isDone { get { return true; } }
 		public string error { get { return errorText; } }
 
 		public static string EscapeURL(string s)

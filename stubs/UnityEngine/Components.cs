@@ -32,14 +32,10 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -122,7 +118,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Quaternion localRotation { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		internal Transform()
@@ -409,15 +405,6 @@ namespace UnityEngine
 		public bool isPlaying
 		{
 			get { return enabled && owner.activeInHierarchy && states.Exists(s => s.playing); }
-		}
-
-		public void Stop()
-		{
-			foreach (AnimationState s in states)
-			{
-				s.playing = false;
-				s.time = 0f;
-			}
 		}
 
 		internal void Advance(float deltaTime)

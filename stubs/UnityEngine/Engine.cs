@@ -1,6 +1,6 @@
 // Stand-in for the engine's player loop: the host's Engine class (frames of 1/30 s, levels, load
 // mode, prefabs, reset), the life cycle found by reflection (Awake, OnEnable, Start, Update,
-// LateUpdate, OnDisable, OnDestroy), SendMessage delivery, coroutines over game time, and the
+// LateUpdate, OnDisable), SendMessage delivery, coroutines over game time, and the
 // static services Time, Screen, Input, Application, Debug and Random. Exceptions thrown by script
 // calls are printed ("Exception: <Type>: message") and the frame goes on.
 using System;
@@ -194,21 +194,27 @@ namespace UnityEngine
 			foreach (GameObject o in Tree(go))
 			{
 				o.asset = true;
-				foreach (Component c in o.components)
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null)
-					{
-						mb.live = false;
-						StopCoroutines(mb);
-					}
-				}
+				Stop(o);
 			}
 			scene.RemoveAll(o => o.asset);
 		}
 
+		// The object's scripts stop: no more calls, no coroutines.
+		static void Stop(GameObject go)
+		{
+			foreach (Component c in go.components)
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null)
+				{
+					mb.live = false;
+					StopCoroutines(mb);
+				}
+			}
+		}
+
 		// Clears the scene (without script calls), time, keys, the quit flag and a pending level;
-		// also screen size, time scale, the random seed (0), the platform setting and the caches
+		// also screen size, time scale, the random seed (0) and the caches
 		// of resources and player prefs (read again at next use).
 		public static void Reset()
 		{
@@ -245,7 +251,6 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Screen.SetResolution(1024, 768, true);
 			Random.InitState(0);
-			Application.platformSetting = null;
 			Resources.Forget();
 			PlayerPrefs.Forget();
 		}
@@ -366,44 +371,16 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.finished);
 		}
 
+		// The scripts destroy game objects only.
 		static void DestroyNow(Object o)
 		{
-			if (o.destroyed)
+			if (!o.destroyed)
 			{
-				return;
-			}
-			GameObject go = o as GameObject;
-			Component c = o as Component;
-			if (go != null)
-			{
-				DestroyTree(go);
-			}
-			else if (c is Transform)
-			{
-				Debug.LogError("Destroying the Transform of '" + c.name + "' is not allowed; destroy its GameObject instead.");
-			}
-			else if (c != null)
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null)
-				{
-					Disable(mb);
-					if (mb.awoken && c.owner.live)
-					{
-						Call(mb, "OnDestroy");
-					}
-					StopCoroutines(mb);
-				}
-				c.owner.components.Remove(c);
-				c.destroyed = true;
-			}
-			else
-			{
-				o.destroyed = true;
+				DestroyTree((GameObject)o);
 			}
 		}
 
-		// OnDisable, then OnDestroy for the tree's scripts; then the tree is gone.
+		// OnDisable for the tree's scripts; then the tree is gone.
 		static void DestroyTree(GameObject root)
 		{
 			List<GameObject> tree = Tree(root);
@@ -420,17 +397,6 @@ namespace UnityEngine
 						}
 					}
 				}
-				foreach (GameObject go in tree)
-				{
-					foreach (Component c in go.components.ToArray())
-					{
-						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb != null && mb.awoken && !mb.destroyed)
-						{
-							Call(mb, "OnDestroy");
-						}
-					}
-				}
 			}
 			Transform t = root.transform;
 			if (t.parentTransform != null)
@@ -440,21 +406,16 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in tree)
 			{
+				Stop(go);
 				foreach (Component c in go.components)
 				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null)
-					{
-						mb.live = false;
-						StopCoroutines(mb);
-					}
 					c.destroyed = true;
 				}
 				go.destroyed = true;
 			}
 		}
 
-		// The scene is cleared (OnDisable/OnDestroy run), then the host builds the level in load
+		// The scene is cleared (OnDisable runs), then the host builds the level in load
 		// mode, then Awake/OnEnable run.
 		static void LoadPendingLevel()
 		{
@@ -633,15 +594,7 @@ namespace UnityEngine
 			}
 			if (!more)
 			{
-				// Routines waiting for this one go on at once.
 				co.finished = true;
-				foreach (Coroutine waiting in coroutines.ToArray())
-				{
-					if (!waiting.finished && !waiting.running && ReferenceEquals(waiting.wait, co))
-					{
-						Step(waiting);
-					}
-				}
 				return;
 			}
 			co.wait = co.routine.Current;
@@ -663,16 +616,6 @@ namespace UnityEngine
 			if (wait is WaitForSeconds)
 			{
 				return frameCount > co.frame && gameTime + 1e-6 >= co.until;
-			}
-			Coroutine other = wait as Coroutine;
-			if (other != null)
-			{
-				return other.finished;
-			}
-			WWW www = wait as WWW;
-			if (www != null)
-			{
-				return www.isDone && frameCount > co.frame;
 			}
 			return frameCount > co.frame;
 		}
@@ -760,7 +703,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.deltaTime; } }
-		public static float time { get { return (float)Engine.gameTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.realTime; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float timeScale { get; set; } = 1f;
@@ -792,8 +734,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		internal static RuntimePlatform? platformSetting;
-
 		public static void LoadLevel(int index)
 		{
 			Engine.pendingLevel = index.ToString(CultureInfo.InvariantCulture);
@@ -835,13 +775,8 @@ namespace UnityEngine
 			get
 			{
 				RuntimePlatform p;
-				if (platformSetting.HasValue)
-				{
-					return platformSetting.Value;
-				}
 				return Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), true, out p) ? p : RuntimePlatform.Android;
 			}
-			set { platformSetting = value; }
 		}
 
 		public static SystemLanguage systemLanguage
@@ -859,9 +794,7 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return false; } }
 
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 

@@ -1,7 +1,6 @@
 // Stand-in for the engine's GameObject: a named object of the scene with a Transform and a list of
 // components; activation (with the life-cycle calls it causes), component look-up in the object
-// and its children, AddComponent (with the serializer's defaults and [RequireComponent]) and
-// SendMessage.
+// and its children, AddComponent (with the serializer's defaults) and SendMessage.
 using System;
 using System.Collections.Generic;
 
@@ -68,18 +67,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		// Depth first, the object itself first; only active objects are searched.
 		public T GetComponentInChildren<T>()
 		{
@@ -120,27 +107,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(Type type)
-		{
-			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Transform))
-			{
-				Debug.LogError("AddComponent: cannot add a component of type " + (type == null ? "null" : type.Name) + " to " + name);
-				return null;
-			}
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				if (rc.required != null && GetComponent(rc.required) == null)
-				{
-					AddComponent(rc.required);
-				}
-			}
-			Component c;
+			T c;
 			try
 			{
-				c = (Component)Activator.CreateInstance(type, true);
+				c = (T)Activator.CreateInstance(typeof(T), true);
 				Serializer.ApplyDefaults(c, 0);
 			}
 			catch (Exception e)

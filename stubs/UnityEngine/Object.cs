@@ -60,12 +60,6 @@ namespace UnityEngine
 			}
 			GameObject go = original as GameObject;
 			Component component = original as Component;
-			if (go == null && component == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = Serializer.CloneTree(go ?? component.gameObject, map);
 			return go != null ? clone : (Object)map[component];
@@ -84,7 +78,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Live objects of the scene only (no prefabs), active ones, in creation order.
+		// Live game objects of the scene only (no prefabs), active ones, in creation order.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -98,25 +92,8 @@ namespace UnityEngine
 				{
 					found.Add(go);
 				}
-				foreach (Component c in go.components)
-				{
-					if (type.IsInstanceOfType(c))
-					{
-						found.Add(c);
-					}
-				}
 			}
-			return TypedArray(found, type);
-		}
-
-		// An array of the asked type, so callers may cast it as they would in the engine.
-		internal static Object[] TypedArray(List<Object> list, Type type)
-		{
-			Object[] result = typeof(Object).IsAssignableFrom(type)
-				? (Object[])Array.CreateInstance(type, list.Count)
-				: new Object[list.Count];
-			list.CopyTo(result);
-			return result;
+			return found.ToArray();
 		}
 	}
 
@@ -359,11 +336,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal readonly Type required;
-
 		public RequireComponent(Type requiredComponent)
 		{
-			required = requiredComponent;
 		}
 	}
 
