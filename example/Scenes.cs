@@ -161,7 +161,7 @@ namespace Example
 			menu.GetComponent<ScrollerFrameResize>().margineX = 0.02f;
 			UISprite shelf = Widget<UISprite>("Shelf", menu.transform, 0, -280, 1024, 40);
 			shelf.spriteName = "shelf";
-			shelf.gameObject.AddComponent<TransformResizer>().target = frame.transform;
+			menu.AddComponent<TransformResizer>().target = shelf.transform;
 			Widget<UISprite>("ShelfShadow", menu.transform, 0, -300, 1, 1).gameObject.AddComponent<RelativeScale>().masterObject = shelf.transform;
 			Transform topLeft = Node("FrameTopLeft", menu.transform, -512, 200).transform;
 			Transform bottomRight = Node("FrameBottomRight", menu.transform, 512, -250).transform;

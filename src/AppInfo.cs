@@ -180,6 +180,7 @@ public class AppInfo
     {
 		get
         {
+			CheckAppInfo();
 			return currentAppInfo.appPurchaseURL;
 		}
 	}
@@ -211,6 +212,7 @@ public class AppInfo
 	{
 		get
         {
+			CheckAppInfo();
 			return currentAppInfo.appRateURL;
 		}
 	}
@@ -232,6 +234,11 @@ public class AppInfo
                 var packageManager = jo.Call<AndroidJavaObject>("getPackageManager");
 			
                 var launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", app.bundleId);
+                if (launchIntent == null)
+                {
+                    Debug.LogWarning("App NOT Installed ->" + app.bundleId);
+                    return false;
+                }
                 
                 Debug.LogWarning("App Installed! ->" + app.bundleId);
                 return true;

@@ -72,7 +72,7 @@ public class BalloonExploder : MonoBehaviour
 			
 			Utils.PlaySound(ex.explosionSound, 1, 1, GetComponent<AudioSource>());
 
-			StartCoroutine(AutoDestroyMe(explosion.duration));
+			StartCoroutine(AutoDestroyMe(explosion));
 		}
 		else
 		{
@@ -80,14 +80,15 @@ public class BalloonExploder : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator AutoDestroyMe(float seconds)
+	private IEnumerator AutoDestroyMe(ParticleSystem explosion)
 	{
-		yield return new WaitForSeconds(seconds);
+		yield return new WaitForSeconds(explosion.duration);
 		
 		Debug.Log ("Exploded.");
 		if (doNotDie)
 		{
 			balloon.ShowHide(true);
+			Destroy(explosion.gameObject);
 		}
 		else
 		{

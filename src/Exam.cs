@@ -196,7 +196,8 @@ public class Exam : MonoBehaviour
 		do
 		{
 			idx = UnityEngine.Random.Range(0, examCardInfos.Count);
-			is_not_unique = (idx == currentExamCardInfoIndex || idx == ignoreExamCardIndex) && examCardInfos.Count >= 2;
+			//few cards: the last asked card may be shown again, a single card on every screen card
+			is_not_unique = (idx == currentExamCardInfoIndex || idx == ignoreExamCardIndex && examCardInfos.Count > screenCards.Length) && examCardInfos.Count >= 2;
 			if (!is_not_unique)
 			{
 				cardInfo = examCardInfos[idx];
@@ -224,7 +225,7 @@ public class Exam : MonoBehaviour
 					}
 				}
 			}
-		} while (is_not_unique);
+		} while (is_not_unique && examCardInfos.Count >= 2);
 		return cardInfo;
 	}
 
@@ -341,7 +342,7 @@ public class Exam : MonoBehaviour
 				while (true)
 				{
 					idx = UnityEngine.Random.Range(0, answersRight.Count);
-					if (idx != _lastRightIdx)
+					if (idx != _lastRightIdx || answersRight.Count < 2)
 					{
 						_lastRightIdx = idx;
 						break;
@@ -464,14 +465,20 @@ public class Exam : MonoBehaviour
 					yield return 0;
 				}
 			}
-			stars.HideStars(false);
+			if (stars)
+			{
+				stars.HideStars(false);
+			}
 			SetLongTapBackButton(false);
 			if (starCount > 1)
 			{
 				yield return new WaitForSeconds(2.5f);
 				ShowInfoMessage(string.Empty, false);
 				Utils.PlaySound(soundAward);
-				objSocialNetwork.gameObject.SetActive(true);	//show post to Facebook
+				if (objSocialNetwork)
+				{
+					objSocialNetwork.gameObject.SetActive(true);	//show post to Facebook
+				}
 			}
 			else
 			{

@@ -33,7 +33,7 @@ public class FpsDisplay : MonoBehaviour {
 		timeleft -= Time.deltaTime;
 		// Averages per-frame rates scaled by timeScale. Frames of 0.02 s and 0.04 s at scale 1
 		// show 37.50, and scale 0 shows 0.
-		accum += Time.timeScale/Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

@@ -21,7 +21,7 @@ void Start()
 	
 	float posX = Params.Get<float>("CameraPosX");
 	if (posX != 0)
-		GetComponent<Camera>().transform.localPosition = new Vector3(posX, GetComponent<Camera>().transform.position.y, GetComponent<Camera>().transform.position.z);
+		GetComponent<Camera>().transform.localPosition = new Vector3(posX, GetComponent<Camera>().transform.localPosition.y, GetComponent<Camera>().transform.localPosition.z);
 	
 	StartCoroutine(ConstrainToBounds());
 }

@@ -279,7 +279,10 @@ public class MyButton : MonoBehaviour
 			{
 				if (instantLongClickEvent)
 				{
-					Send(true);
+					if (isPressed)
+					{
+						Send(true);
+					}
 				}
 				else
 				{

@@ -67,7 +67,8 @@ const string jSON = @"{{
             jsonStr      = GenerateJSON(cardSelector.selectedCard);
         }
 
-        if (selectNow)
+        // A selection starts only when the selector has a card to edit.
+        if (selectNow && (selecting || cardSelector && cardSelector.selectedCard))
         {
             // The first frame of a selection does the setup once. Later frames only follow the
             // values.

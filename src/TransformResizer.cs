@@ -29,7 +29,7 @@ void ApplyScaleX()
 		else
 			scale = minScaleX + (maxScaleX - minScaleX) * (aspect - minScreenAspect) / (maxScreenAspect - minScreenAspect);
 	
-		transform.localScale = new Vector3(scale, transform.localScale.y, transform.localScale.z);
+		target.localScale = new Vector3(scale, target.localScale.y, target.localScale.z);
 	} else {
 		Debug.LogError("Invalid arguments for ApplyScaleX()");
 	}

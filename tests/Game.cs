@@ -1,7 +1,9 @@
-// The start of every test: fresh player prefs, level 0 opened through the host, printed lines kept.
+// The start of every test: fresh player prefs and language sheets, level 0 opened through the host, printed lines kept.
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -18,6 +20,7 @@ public abstract class Game : IDisposable
 		Environment.SetEnvironmentVariable("GAME_PREFS", Path.GetTempFileName());
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
 		Environment.SetEnvironmentVariable("GAME_OBB_PATH", null);
+		((System.Collections.IDictionary)Static(typeof(Language), "sheets").GetValue(null)).Clear();
 		PlayerPrefs.DeleteAll();
 		Params.Put("CameraPosX", 0f);
 		FB.Logout();
@@ -28,6 +31,18 @@ public abstract class Game : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+	}
+
+	// A private static field of the game, to start it afresh as a new run of the program does
+	protected static FieldInfo Static(Type type, string name)
+	{
+		return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+	}
+
+	// Plays a part of a test; fails when the game hangs in it
+	protected static void Within(int seconds, Action play)
+	{
+		Assert.True(Task.Run(play).Wait(seconds * 1000), "the game hangs");
 	}
 
 	// Runs commands, one a line; gives what they printed

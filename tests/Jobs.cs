@@ -1,4 +1,5 @@
 // One test per job of JOBS.md, played through the host as the game runs it.
+using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -152,6 +153,11 @@ public class Jobs : Game
 	[Fact]
 	public void AppCatalogueGivesNamesLinksAndStartsInstalledApp()
 	{
+		Static(typeof(AppInfo), "currentAppInfo").SetValue(null, null);
+		Assert.Equal("market://details?id=net.torvotor.LearnAnimalsEx", AppInfo.AppPurchaseURL);
+		Static(typeof(AppInfo), "currentAppInfo").SetValue(null, null);
+		Assert.Equal("http://play.google.com/store/apps/details?id=net.torvotor.LearnAnimalsEx", AppInfo.AppRateURL);
+		Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", "net.torvotor.LearnAnimalsEx");
 		Assert.Equal(AppInfo.ID.LearnAnimalsEx, AppInfo.Id);
 		Assert.True(AppInfo.IsFullVersion);
 		Assert.Equal("net.torvotor.LearnAnimalsEx", AppInfo.BundleId);
@@ -163,6 +169,7 @@ public class Jobs : Game
 		Assert.Equal("market://details?id=net.torvotor.LearnAnimals", free.appDownloadURL);
 		Assert.Equal("market://details?id=net.torvotor.LearnAnimalsEx", free.appPurchaseURL);
 		Assert.Equal("http://play.google.com/store/apps/details?id=net.torvotor.LearnAnimals", free.appRateURL);
+		Assert.False(AppInfo.IsAppInstalled(free));
 		Assert.True(free.isAppInstalled);
 		Assert.True(free.StartAppIfInstalled());
 		Assert.Contains("getLaunchIntentForPackage(\"net.torvotor.LearnAnimals\")", Output.ToString());

@@ -1,8 +1,9 @@
-// The rules and branches the jobs rest on: exam stars and errors, unique cards, long clicks,
-// timeouts, missing texts, the carousel's bounds, the expansion-file download.
+// The rules and branches the jobs rest on: exam stars and errors, unique cards, few cards, long
+// clicks, timeouts, missing texts, the carousel's bounds, the expansion-file download.
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,54 @@ public class Rules : Game
 		}
 	}
 
+	// cards: of Farm Animals, named in English; one praise clip
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(4)]
+	public void ExamWithFewCardsNamedAndOnePraiseClipComesToItsEnd(int cards)
+	{
+		FewCardsNamed(cards);
+		Within(60, () =>
+		{
+			OpenExam(1);
+			for (int q = 0; q < cards; q++)
+			{
+				Answer(q, 0);
+			}
+			Run("wait 30");
+		});
+		Assert.Equal(cards, Regex.Matches(Output.ToString(), "Sound: right1").Count);
+		Assert.True(Find("Social").activeSelf);
+	}
+
+	[Fact]
+	public void ImageCentrePickerWaitsForACard()
+	{
+		FewCardsNamed(8);
+		string lines = Run("wait 0.2\nclick Birds\nwait 1\nset TouchArea SelectImageCenter.selectNow true\nwait 0.1\nclick TouchArea\nset TouchArea SelectImageCenter.selectNow false\nwait 0.1");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.DoesNotContain("Exception", lines);
+	}
+
+	// A copy of the resources where English names only the first cards of Farm Animals and no card
+	// of Birds, with one praise clip
+	static void FewCardsNamed(int farmCards)
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Resources"), to = Directory.CreateTempSubdirectory().FullName;
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(to + file.Substring(from.Length)));
+			File.Copy(file, to + file.Substring(from.Length));
+		}
+		string[] unnamed = StudyCards.animalsHomeEx.Skip(farmCards).Concat(StudyCards.animalsBirds).Select(c => c.resName + "=").ToArray();
+		string sheet = Path.Combine(to, "Languages/EN/Cards.txt");
+		File.WriteAllLines(sheet, File.ReadAllLines(sheet).Where(line => !unnamed.Any(line.StartsWith)));
+		File.Delete(Path.Combine(to, "Common/EN/Exam/Right/right2.wav"));
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", to);
+		Host.Start();
+	}
+
 	[Fact]
 	public void LongClickSendsOnlyWhenHeldPastItsTime()
 	{
@@ -51,6 +100,12 @@ public class Rules : Game
 		Assert.Equal(3, Application.loadedLevel);
 		Run("click Back");
 		Assert.Equal(0, Application.loadedLevel);
+		// an instant long click is sent on press only (a tap within one frame)
+		Run("wait 0.2\nset About MyButton.instantLongClickEvent true");
+		int sends = Regex.Matches(Output.ToString(), "Send: OnButtonAboutLongClick").Count;
+		UICamera.Press(Find("About"));
+		UICamera.Release(Find("About"));
+		Assert.Equal(sends + 1, Regex.Matches(Output.ToString(), "Send: OnButtonAboutLongClick").Count);
 	}
 
 	[Fact]

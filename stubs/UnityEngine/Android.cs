@@ -1,6 +1,8 @@
 // Stand-in for the engine's bridge to the phone's platform classes and the app's plugin: nothing runs
 // on the other side; every call is printed as "Android: <class>.<member>(<args>)". A call asking for
-// an object gives a new object (named "<class>.<member>"), any other result type its default value.
+// an object gives a new object (named "<class>.<member>"), any other result type its default value;
+// only the apps installed on the phone (GAME_INSTALLED_APPS: package names, comma-separated) have a
+// launch intent.
 // What the phone's side would send back, the host sends as a message.
 using System;
 using System.Globalization;
@@ -24,6 +26,10 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args)
 		{
 			Print(methodName, args);
+			if (methodName == "getLaunchIntentForPackage" && Array.IndexOf((Environment.GetEnvironmentVariable("GAME_INSTALLED_APPS") ?? "").Split(','), args[0]) < 0)
+			{
+				return default(T);
+			}
 			return Result<T>(methodName);
 		}
 
