@@ -83,7 +83,7 @@ public class BalloonGenerator : MonoBehaviour
                 }
                 else
                 {
-                    balloon  = Instantiate(balloonPrefab) as Balloon;
+                    balloon  = Instantiate(balloonPrefab);
                     ++balloonCount;
 
                     balloon.size        = Random.Range(generationSizeMin, generationSizeMax);

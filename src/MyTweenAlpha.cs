@@ -19,8 +19,8 @@ public class MyTweenAlpha : UITweener
 		get
 		{
 			// With neither a panel nor a widget, reads return 0 and writes do nothing.
-			if ((Object)mWidget != (Object)null) return mWidget.alpha;
-			if ((Object)mPanel != (Object)null) return mPanel.alpha;
+			if (mWidget != null) return mWidget.alpha;
+			if (mPanel != null) return mPanel.alpha;
 			return 0f;
 		}
 		set

@@ -99,7 +99,7 @@ public class Stars : MonoBehaviour
     //---------------------------------------------------------------------
     Star CreateStar(bool isFilled, Transform zeroStar)
     {
-        Star star =  (Star) GameObject.Instantiate(starPrefab);
+        Star star =  GameObject.Instantiate(starPrefab);
         
         star.isFilled = isFilled;
         star.transform.parent        = transform;
