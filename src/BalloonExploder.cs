@@ -54,7 +54,7 @@ public class BalloonExploder : MonoBehaviour
 	
 	private void Explode(Explosion ex)
 	{
-		ParticleSystem explosion = Instantiate(ex.explosion) as ParticleSystem;
+		ParticleSystem explosion = Instantiate(ex.explosion);
 		if (explosion && explosionPoint)
 		{
 			Debug.Log("Exploding...");
@@ -98,19 +98,18 @@ public class BalloonExploder : MonoBehaviour
 
 	private void my_applyParticlesScale (float scalingValue)
 	{
-		GameObject go					= gameObject;
-		ParticleSystem[] systems		= go.GetComponentsInChildren<ParticleSystem>(true);
+		ParticleSystem[] systems		= gameObject.GetComponentsInChildren<ParticleSystem>(true);
 		foreach(ParticleSystem ps in systems)
 		{
 			my_ScaleParticleValues(ps, scalingValue);
 		}
 
 
-		Light[] lights		= go.GetComponentsInChildren<Light>();
-		foreach(Light ps in lights)
+		Light[] lights		= gameObject.GetComponentsInChildren<Light>();
+		foreach(Light light in lights)
 		{
-			ps.range *= scalingValue;
-			ps.transform.localPosition *= scalingValue;
+			light.range *= scalingValue;
+			light.transform.localPosition *= scalingValue;
 		}
 	}	
 	

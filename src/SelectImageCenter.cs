@@ -20,7 +20,7 @@ public class SelectImageCenter : MonoBehaviour {
     private StudyCard           card;
     private UITexture           image;
 
-const string jSON = @"{{
+const string jsonTemplate = @"{{
 	imageCopyright: {{
 		imageName:	""{0}"",
 		author:		""{1}"",
@@ -36,7 +36,7 @@ const string jSON = @"{{
         string str = string.Empty;
         if (card)
         {
-            str = string.Format(jSON, 
+            str = string.Format(jsonTemplate, 
                                 card.info.imageCopyright.imageName, card.info.imageCopyright.author, card.info.imageCopyright.license, card.info.imageCopyright.url,
                                 card.info.imageCenter.x, card.info.imageCenter.y, card.info.imageCenter.z,
                                 card.info.scaleFactor.x, card.info.scaleFactor.y, card.info.scaleFactor.z
@@ -96,7 +96,7 @@ const string jSON = @"{{
                     // Shows the whole texture so that a click can land anywhere on the image.
                     image.uvRect = new Rect(0, 0, 1, 1);
                 }
-                sight = (Transform) Transform.Instantiate(sightPrefab);
+                sight = Transform.Instantiate(sightPrefab);
                 sight.parent        = myDragCamera.transform.parent;
                 sight.localScale    = new Vector3(128, 128, 1);
                 sight.localPosition = new Vector3(0, 0, -10);
