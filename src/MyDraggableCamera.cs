@@ -252,15 +252,15 @@ public class MyDraggableCamera : IgnoreTimeScale {
 		{
 			// Apply scroll wheel motion
 			mMomentum += scale * (mScroll * 20f);
-			mScroll = 1 * NGUIMath.SpringLerp(mScroll, 0f, 20f, delta);
+			mScroll = NGUIMath.SpringLerp(mScroll, 0f, 20f, delta);
 			
 			// Apply momentum
 			if (mMomentum.magnitude > 0.01f) {
 				mTrans.localPosition += (Vector3)NGUIMath.SpringDampen(ref mMomentum, 9f, delta);
 				if ( !ConstrainToBounds( dragEffect == UIDragObject.DragEffect.None ) ) {
-					MySpringPosition spNeg = GetComponent<MySpringPosition>();
-					if ( spNeg != null ) {
-						spNeg.enabled = false;
+					MySpringPosition sp = GetComponent<MySpringPosition>();
+					if ( sp != null ) {
+						sp.enabled = false;
 					}
 				}
 				// Skips the final dampening because SpringDampen above already reduced momentum

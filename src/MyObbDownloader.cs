@@ -154,7 +154,7 @@ public class MyObbDownloader : MonoBehaviour {
 				yield return new WaitForSeconds( 0.5f );
 				
 				log("Application.LoadLevel(0)");
-				Application.LoadLevel(0);
+				Application.LoadLevel(Levels.MainMenu);
 			}
 		}
 	}
