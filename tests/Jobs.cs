@@ -1,4 +1,4 @@
-// One test per job of JOBS.md, played through the host as the game runs it.
+// One test per job of the game, played through the host as the game runs it.
 using System;
 using System.Collections.Generic;
 using System.Text;
